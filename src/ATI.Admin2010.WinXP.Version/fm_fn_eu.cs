@@ -5,7 +5,7 @@ internal sealed class ArrayTypeReference : DecoratedTypeReference
   {
   }
 
-  public override Phase Kind => Phase.SzArray;
+  public override Phase Kind => Phase.Array;
 
   public override string FullName => base.FullName + StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE80F", 62471);
 

@@ -5,7 +5,7 @@ internal sealed class PointerTypeReference : DecoratedTypeReference
   {
   }
 
-  public override Phase Kind => Phase.ByRef;
+  public override Phase Kind => Phase.Pointer;
 
   public override string FullName => base.FullName + StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE803", 62321);
 

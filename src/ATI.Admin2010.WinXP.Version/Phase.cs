@@ -1,0 +1,6 @@
+internal enum Phase
+{
+  Plain,
+  Array,
+  Pointer,
+}

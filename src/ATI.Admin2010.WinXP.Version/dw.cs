@@ -1,0 +1,4 @@
+internal class dw
+{
+  public string alo;
+}

@@ -1,0 +1,4 @@
+internal struct Dimensions {
+    internal int Width;
+    internal int Height;
+}

@@ -1,0 +1,4 @@
+using System.Collections.Generic;
+
+internal sealed class SymbolList : List<int> {
+}
