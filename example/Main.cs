@@ -1,6 +1,13 @@
 using System;
 using System.Reflection;
 
+TypeReference number = new TypeReference("System.Int32");
+number.Scope = new dw { alo = typeof(int).Assembly.FullName };
+TypeReference uri = new TypeReference("System.Uri");
+uri.Scope = new dw { alo = typeof(Uri).Assembly.FullName };
+foreach (TypeReference reference in new[] { number, uri, new ArrayTypeReference(number) })
+  Console.WriteLine("TypeResolver: " + reference.FullName + " resolves to " + TypeResolver.ResolveType(reference));
+
 MethodInfo abs = typeof(Math).GetMethod("Abs", BindingFlags.Public | BindingFlags.Static, new TypeMatchBinder(typeof(double)), new[] { typeof(double) }, null);
 Console.WriteLine("TypeMatchBinder: Math.Abs overload picked: " + abs);
 

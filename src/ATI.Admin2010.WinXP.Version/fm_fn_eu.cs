@@ -7,7 +7,7 @@ internal sealed class ArrayTypeReference : DecoratedTypeReference
 
   public override Phase Kind => Phase.Array;
 
-  public override string FullName => base.FullName + StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE80F", 62471);
+  public override string FullName => base.FullName + StringDecryptor.DecodeString("\uF45C\uF45A", 62471);
 
-  public override string AssemblyQualifiedName => base.FullName + StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE80F", 59184) + this.Scope.alo;
+  public override string AssemblyQualifiedName => base.FullName + StringDecryptor.DecodeString("\uE76B\uE76D\uE71C\uE710", 59184) + this.Scope.alo;
 }

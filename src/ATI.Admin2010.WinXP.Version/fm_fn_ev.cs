@@ -7,7 +7,7 @@ internal sealed class PointerTypeReference : DecoratedTypeReference
 
   public override Phase Kind => Phase.Pointer;
 
-  public override string FullName => base.FullName + StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE803", 62321);
+  public override string FullName => base.FullName + StringDecryptor.DecodeString("\uF35B", 62321);
 
-  public override string AssemblyQualifiedName => base.FullName + StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE803", 58023) + this.Scope.alo;
+  public override string AssemblyQualifiedName => base.FullName + StringDecryptor.DecodeString("\uE28D\uE28B\uE287", 58023) + this.Scope.alo;
 }

@@ -25,7 +25,7 @@ internal class TypeReference : ed
     get
     {
       if (this._assemblyQualifiedName == null)
-        this._assemblyQualifiedName = base.FullName + StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE812", 62134) + this.Scope.alo;
+        this._assemblyQualifiedName = base.FullName + StringDecryptor.DecodeString("\uF29A\uF296", 62134) + this.Scope.alo;
       return this._assemblyQualifiedName;
     }
   }
