@@ -14,7 +14,7 @@ internal sealed class StringDecryptor
     {
       char[] chArray = text.ToCharArray();
       for (int index = chArray.Length - 1; index >= 0; --index)
-        chArray[index] = (char) ((int) chArray[index] ^ key);
+        chArray[index] = (char) (chArray[index] ^ key);
       return new string(chArray);
     }
   }

@@ -28,7 +28,7 @@ internal sealed class TypeMatchBinder : Binder
       if (fieldInfo.FieldType.Equals(value.GetType()))
         return fieldInfo;
     }
-    return (FieldInfo) null;
+    return null;
   }
 
   public override MethodBase BindToMethod(
@@ -40,7 +40,7 @@ internal sealed class TypeMatchBinder : Binder
     string[] names,
     out object state)
   {
-    state = (object) null;
+    state = null;
     for (int index = 0; index < match.Length; ++index)
     {
       MethodBase methodBase = match[index];
@@ -54,7 +54,7 @@ internal sealed class TypeMatchBinder : Binder
       if (this.ParametersMatchArguments(methodBase.GetParameters(), args))
         return methodBase;
     }
-    return (MethodBase) null;
+    return null;
   }
 
   public override object ChangeType(object value, Type type, System.Globalization.CultureInfo culture)
@@ -63,9 +63,9 @@ internal sealed class TypeMatchBinder : Binder
     {
       return Convert.ChangeType(value, type);
     }
-    catch (InvalidCastException ex)
+    catch (InvalidCastException)
     {
-      return (object) null;
+      return null;
     }
   }
 
@@ -89,21 +89,17 @@ internal sealed class TypeMatchBinder : Binder
       }
       else if (methodBase.IsGenericMethodDefinition)
         continue;
-      if ((object) methodBase is MethodInfo)
+      if (methodBase is MethodInfo methodInfo)
       {
-        MethodInfo methodInfo = (MethodInfo) methodBase;
         if (this._hasGenericArguments)
-        {
-          MethodInfo genericMethod = methodInfo.MakeGenericMethod(this._genericArguments);
-          methodBase = (MethodBase) (methodInfo = genericMethod);
-        }
+          methodBase = methodInfo = methodInfo.MakeGenericMethod(this._genericArguments);
         if (!methodInfo.ReturnType.Equals(this._returnType))
           continue;
       }
       if (TypeMatchBinder.ParametersMatchTypes(methodBase.GetParameters(), types))
         return methodBase;
     }
-    return (MethodBase) null;
+    return null;
   }
 
   public override PropertyInfo SelectProperty(
@@ -119,7 +115,7 @@ internal sealed class TypeMatchBinder : Binder
       if (propertyInfo.PropertyType.Equals(returnType) && TypeMatchBinder.ParametersMatchTypes(propertyInfo.GetIndexParameters(), indexes))
         return propertyInfo;
     }
-    return (PropertyInfo) null;
+    return null;
   }
 
   private bool ParametersMatchArguments(ParameterInfo[] parameters, object[] arguments)

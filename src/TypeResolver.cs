@@ -3,7 +3,7 @@ using System.Reflection;
 
 internal sealed class TypeResolver
 {
-  static TypeResolver() => AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(TypeResolver.ResolveOwnAssembly);
+  static TypeResolver() => AppDomain.CurrentDomain.AssemblyResolve += TypeResolver.ResolveOwnAssembly;
 
   internal static Type ResolveType(TypeReference reference)
   {
@@ -12,7 +12,7 @@ internal sealed class TypeResolver
     {
       type = Type.GetType(reference.FullName);
       if (type == null && reference.FullName != StringDecryptor.DecodeString("\uF216뿨몐Ꮕஔ톊쒵㈷\uE993", 61906))
-        throw new InvalidOperationException(string.Format(StringDecryptor.DecodeString("", 58607), (object) reference.AssemblyQualifiedName));
+        throw new InvalidOperationException(string.Format(StringDecryptor.DecodeString("", 58607), reference.AssemblyQualifiedName));
     }
     return type;
   }
@@ -30,6 +30,6 @@ internal sealed class TypeResolver
     Assembly assembly = typeof (dz).Assembly;
     if (args.Name == assembly.FullName)
       return assembly;
-    return (Assembly) null;
+    return null;
   }
 }
