@@ -15,10 +15,10 @@ Console.WriteLine("StringDecryptor: decoded \"" + StringDecryptor.DecodeString("
 
 int[] frequencies = { 5, 9, 12, 13, 16, 45 };
 int[] lengths = DeflateTables2.CalculateDefaultCodeLengths(frequencies);
-Dimensions[] entries = DeflateTables2.BuildEntries(lengths);
+HuffmanCode[] entries = DeflateTables2.BuildEntries(lengths);
 for (int symbol = 0; symbol < entries.Length; symbol++)
-  Console.WriteLine("DeflateTables2: symbol " + symbol + ", frequency " + frequencies[symbol] + ", length " + lengths[symbol] + ", code " + Convert.ToString(entries[symbol].Width, 2).PadLeft(lengths[symbol], '0'));
+  Console.WriteLine("DeflateTables2: symbol " + symbol + ", frequency " + frequencies[symbol] + ", length " + lengths[symbol] + ", code " + Convert.ToString(entries[symbol].Code, 2).PadLeft(lengths[symbol], '0'));
 HuffmanNode2 node = DeflateTables2.BuildTrees(entries, entries).LiteralTree;
-for (int bit = entries[0].Height - 1; bit >= 0; bit--)
-  node = (entries[0].Width >> bit & 1) != 0 ? node.One : node.Zero;
+for (int bit = entries[0].Length - 1; bit >= 0; bit--)
+  node = (entries[0].Code >> bit & 1) != 0 ? node.One : node.Zero;
 Console.WriteLine("DeflateTables2: code of symbol 0 decodes back to symbol " + node.Symbol);

@@ -1,8 +1,8 @@
 using System;
 
 internal sealed class DeflateTables2 {
-    internal static Dimensions[] FixedLiteralEntries;
-    internal static Dimensions[] FixedDistanceEntries;
+    internal static HuffmanCode[] FixedLiteralEntries;
+    internal static HuffmanCode[] FixedDistanceEntries;
     internal static HuffmanTrees2 FixedTrees;
 
     internal static readonly int[] CodeLengthOrder = new int[] {16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3
@@ -91,27 +91,27 @@ internal sealed class DeflateTables2 {
         LengthBase[25] = 163;
         LengthBase[26] = 195;
         LengthBase[27] = 227;
-        FixedLiteralEntries = new Dimensions[288];
-        FixedDistanceEntries = new Dimensions[32];
+        FixedLiteralEntries = new HuffmanCode[288];
+        FixedDistanceEntries = new HuffmanCode[32];
         for (int symbol = 0; symbol <= 143; symbol++) {
-            FixedLiteralEntries[symbol].Width = 48 + symbol;
-            FixedLiteralEntries[symbol].Height = 8;
+            FixedLiteralEntries[symbol].Code = 48 + symbol;
+            FixedLiteralEntries[symbol].Length = 8;
         }
         for (int symbol = 144; symbol <= 255; symbol++) {
-            FixedLiteralEntries[symbol].Width = 400 + symbol - 144;
-            FixedLiteralEntries[symbol].Height = 9;
+            FixedLiteralEntries[symbol].Code = 400 + symbol - 144;
+            FixedLiteralEntries[symbol].Length = 9;
         }
         for (int symbol = 256; symbol <= 279; symbol++) {
-            FixedLiteralEntries[symbol].Width = symbol - 256;
-            FixedLiteralEntries[symbol].Height = 7;
+            FixedLiteralEntries[symbol].Code = symbol - 256;
+            FixedLiteralEntries[symbol].Length = 7;
         }
         for (int symbol = 280; symbol <= 287; symbol++) {
-            FixedLiteralEntries[symbol].Width = 192 + symbol - 280;
-            FixedLiteralEntries[symbol].Height = 8;
+            FixedLiteralEntries[symbol].Code = 192 + symbol - 280;
+            FixedLiteralEntries[symbol].Length = 8;
         }
         for (int symbol = 0; symbol <= 31; symbol++) {
-            FixedDistanceEntries[symbol].Width = symbol;
-            FixedDistanceEntries[symbol].Height = 5;
+            FixedDistanceEntries[symbol].Code = symbol;
+            FixedDistanceEntries[symbol].Length = 5;
         }
         FixedTrees = BuildTrees(FixedLiteralEntries, FixedDistanceEntries);
     }
@@ -127,34 +127,34 @@ internal sealed class DeflateTables2 {
     internal static int ComputeBlockCost(int[] literalCounts, int[] distanceCounts) {
         int cost = 0;
         for (int i = 0; i < literalCounts.Length; i++) {
-            cost = cost + literalCounts[i] * FixedLiteralEntries[i].Height;
+            cost = cost + literalCounts[i] * FixedLiteralEntries[i].Length;
         }
         for (int i = 0; i < distanceCounts.Length; i++) {
-            cost = cost + distanceCounts[i] * FixedDistanceEntries[i].Height;
+            cost = cost + distanceCounts[i] * FixedDistanceEntries[i].Length;
         }
         return cost;
     }
 
-    internal static Dimensions[] BuildEntries(int[] lengths) {
-        Dimensions[] entries = new Dimensions[lengths.Length];
+    internal static HuffmanCode[] BuildEntries(int[] lengths) {
+        HuffmanCode[] entries = new HuffmanCode[lengths.Length];
         for (int i = 0; i < lengths.Length; i++) {
-            entries[i].Height = lengths[i];
+            entries[i].Length = lengths[i];
         }
         AssignCanonicalCodes(entries);
         return entries;
     }
 
-    internal static void AssignCanonicalCodes(Dimensions[] entries) {
-        int maxLength = entries[0].Height;
+    internal static void AssignCanonicalCodes(HuffmanCode[] entries) {
+        int maxLength = entries[0].Length;
         for (int i = 1; i < entries.Length; i++) {
-            if (maxLength < entries[i].Height) {
-                maxLength = entries[i].Height;
+            if (maxLength < entries[i].Length) {
+                maxLength = entries[i].Length;
             }
         }
         int[] lengthCounts = new int[maxLength + 1];
 
         for (int i = 0; i < entries.Length; i++) {
-            lengthCounts[entries[i].Height] = lengthCounts[entries[i].Height] + 1;
+            lengthCounts[entries[i].Length] = lengthCounts[entries[i].Length] + 1;
         }
         int[] nextCodes = new int[maxLength + 1];
 
@@ -165,27 +165,27 @@ internal sealed class DeflateTables2 {
             nextCodes[bits] = code;
         }
         for (int i = 0; i < entries.Length; i++) {
-            int length = entries[i].Height;
+            int length = entries[i].Length;
             if (length == 0) {
                 continue;
             }
-            entries[i].Width = nextCodes[length];
+            entries[i].Code = nextCodes[length];
             nextCodes[length] = nextCodes[length] + 1;
         }
     }
 
-    internal static HuffmanTrees2 BuildTrees(Dimensions[] literalEntries, Dimensions[] distanceEntries) {
+    internal static HuffmanTrees2 BuildTrees(HuffmanCode[] literalEntries, HuffmanCode[] distanceEntries) {
         HuffmanTrees2 trees = new HuffmanTrees2();
         trees.LiteralTree = BuildTree(literalEntries);
         trees.DistanceTree = BuildTree(distanceEntries);
         return trees;
     }
 
-    internal static HuffmanNode2 BuildTree(Dimensions[] entries) {
+    internal static HuffmanNode2 BuildTree(HuffmanCode[] entries) {
         SymbolRecord[] records = new SymbolRecord[entries.Length];
         int count = 0;
         for (int i = 0; i < entries.Length; i++) {
-            if (entries[i].Height <= 0) {
+            if (entries[i].Length <= 0) {
                 continue;
             }
             SymbolRecord record;
@@ -205,12 +205,12 @@ internal sealed class DeflateTables2 {
         node.IsLeaf = false;
         for (int i = 0; i < count; i++) {
             SymbolRecord record = records[i];
-            if (record.Entry.Height == depth && record.Entry.Width == prefix) {
+            if (record.Entry.Length == depth && record.Entry.Code == prefix) {
                 node.IsLeaf = true;
                 node.Symbol = record.SymbolIndex;
                 continue;
             }
-            if ((record.Entry.Width >> record.Entry.Height - depth - 1 & 1) != 0) {
+            if ((record.Entry.Code >> record.Entry.Length - depth - 1 & 1) != 0) {
                 oneRecords[oneCount] = record;
                 oneCount++;
             } else {
@@ -414,7 +414,7 @@ internal sealed class DeflateTables2 {
         }
     }
     private struct SymbolRecord {
-        internal Dimensions Entry;
+        internal HuffmanCode Entry;
         internal ushort SymbolIndex;
     }
 }

@@ -1,4 +1,0 @@
-internal struct Dimensions {
-    internal int Width;
-    internal int Height;
-}
